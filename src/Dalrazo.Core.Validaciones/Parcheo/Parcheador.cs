@@ -1,0 +1,16 @@
+using Dalrazo.Jsons.Modelos;
+
+namespace Dalrazo.Validaciones;
+
+public struct Parcheador<TModelo> {
+    internal Parcheador( IParcheador p_parcheador )
+        => Instancia = p_parcheador;
+
+
+    public JsonPatchOperacion[] Parchea( TModelo p_modelo, params JsonPatchOperacion[] p_operaciones ) {
+        var (_, operacione_ordenadas) = Instancia.Parchea( p_modelo!, p_operaciones );
+        return operacione_ordenadas!;
+    }
+
+    internal IParcheador Instancia { get; private set; }
+}
