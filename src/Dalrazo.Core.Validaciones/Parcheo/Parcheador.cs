@@ -9,7 +9,7 @@ public struct Parcheador<TModelo> {
 
     public JsonPatchOperacion[] Parchea( TModelo p_modelo, params JsonPatchOperacion[] p_operaciones ) {
         var (_, operacione_ordenadas) = Instancia.Parchea( p_modelo!, p_operaciones );
-        return operacione_ordenadas!;
+        return operacione_ordenadas ?? [];
     }
 
     internal IParcheador Instancia { get; private set; }

@@ -1,0 +1,70 @@
+using Dalrazo.Jsons.Modelos;
+
+namespace Dalrazo.Validaciones.Tests;
+
+public class ParcheadorTests {
+    [Fact]
+    public void Lanza_DevuelveLoQueGeneraDelModeloYLaOperacion() {
+        Parcheador<string> parcheador = Parcheador.Para<string>()
+            .Donde( Disparador.Replace( "/a" ) )
+            .Lanza( ( p_modelo, p_operacion ) => [ Reemplaza( "/total", p_modelo + p_operacion.Value ) ] );
+
+        Assert.Equal( [ Reemplaza( "/total", "m1" ) ], parcheador.Parchea( "m", Reemplaza( "/a", 1 ), Reemplaza( "/b" ) ) );
+        Assert.Empty( parcheador.Parchea( "m", Reemplaza( "/b" ), Reemplaza( "/a", 1 ) ) );
+    }
+
+    [Fact]
+    public void Lanzan_SeDisparaConLasPrimerasOperacionesEnCualquierOrden() {
+        Parcheador<string> parcheador = Parcheador.Para<string>()
+            .Donde( Disparador.Replace( "/a" ) ).Y( Disparador.Add( "/b" ) )
+            .Lanzan( ( p_modelo, p_operaciones ) => p_operaciones.Select( o => Reemplaza( o.Path, p_modelo ) ) );
+
+        Assert.Equal( [ Reemplaza( "/a", "m" ), Reemplaza( "/b", "m" ) ], parcheador.Parchea( "m", Agrega( "/b" ), Reemplaza( "/a" ), Reemplaza( "/a" ) ) );
+        Assert.Empty( parcheador.Parchea( "m", Agrega( "/b" ), Reemplaza( "/c" ), Reemplaza( "/a" ) ) );
+    }
+
+    [Fact]
+    public void Combina_DevuelveElPrimerParcheadorQueSeDispara() {
+        Assert.Equal( [ Reemplaza( "/y", "m" ) ], Parcheador.Para<string>().Combina( Cambia( "/a", "/x" ), Cambia( "/b", "/y" ) ).Parchea( "m", Reemplaza( "/b" ) ) );
+        Assert.Empty( Parcheador.Para<string>().Combina( Cambia( "/a", "/x" ), Cambia( "/b", "/y" ) ).Parchea( "m", Reemplaza( "/c" ) ) );
+
+        Parcheador<string> parcheador = Parcheador.Para<string>().Combina( Cambia( "/b", "/y" ) ).Y( Cambia( "/a", "/x" ) ).Con( Cambia( "/a", "/z" ) );
+        Assert.Equal( [ Reemplaza( "/x", "m" ) ], parcheador.Parchea( "m", Reemplaza( "/a" ) ) );
+    }
+
+    [Fact]
+    public void Repite_RecorreTodasLasOperacionesYSaltaLasQueNadieToma() {
+        Parcheador<string> parcheador = Parcheador.Para<string>().Repite( Parcheador.Para<string>().Combina( Cambia( "/a", "/x" ), Cambia( "/b", "/y" ) ) );
+
+        Assert.Equal( [ Reemplaza( "/x", "m" ), Reemplaza( "/y", "m" ) ], parcheador.Parchea( "m", Reemplaza( "/a" ), Reemplaza( "/c" ), Reemplaza( "/b" ) ) );
+    }
+
+    [Fact]
+    public void Recursivo_ParcheaLosParchesGenerados() {
+        Parcheador<string> parcheador = Parcheador.Para<string>().Recursivo().Combina( Cambia( "/a", "/b" ), Cambia( "/b", "/c" ) );
+
+        Assert.Equal( [ Reemplaza( "/b", "m" ), Reemplaza( "/c", "m" ) ], parcheador.Parchea( "m", Reemplaza( "/a" ) ) );
+        Assert.Empty( parcheador.Parchea( "m", Reemplaza( "/c" ) ) );
+    }
+
+    [Fact]
+    public void SeDisparaPor_CompruebaTipoRutaConIndicesYOrigen() {
+        Disparador disparador = Disparador.Replace( "/lineas/?/cantidad" );
+        Assert.True( disparador.SeDisparaPor( Reemplaza( "/lineas/12/cantidad" ) ) );
+        Assert.False( disparador.SeDisparaPor( Agrega( "/lineas/12/cantidad" ) ) );
+        Assert.False( disparador.SeDisparaPor( Reemplaza( "/lineas/x/cantidad" ) ) );
+
+        Disparador mueve = Disparador.Move( "/lineas/?", "/borradas/?" );
+        Assert.True( mueve.SeDisparaPor( new() { Op = TipoDeOperacion.move, From = "/lineas/0", Path = "/borradas/3" } ) );
+        Assert.False( mueve.SeDisparaPor( new() { Op = TipoDeOperacion.move, From = "/otras/0", Path = "/borradas/3" } ) );
+    }
+
+    private static Parcheador<string> Cambia( string p_ruta, string p_parche )
+        => Parcheador.Para<string>().Donde( Disparador.Replace( p_ruta ) ).Lanza( ( p_modelo, _ ) => [ Reemplaza( p_parche, p_modelo ) ] );
+
+    private static JsonPatchOperacion Reemplaza( string p_ruta, object? p_valor = null )
+        => new() { Op = TipoDeOperacion.replace, Path = p_ruta, Value = p_valor };
+
+    private static JsonPatchOperacion Agrega( string p_ruta )
+        => new() { Op = TipoDeOperacion.add, Path = p_ruta };
+}
