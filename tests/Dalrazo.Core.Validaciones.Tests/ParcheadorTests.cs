@@ -25,11 +25,12 @@ public class ParcheadorTests {
 
     [Fact]
     public void Combina_DevuelveElPrimerParcheadorQueSeDispara() {
-        Assert.Equal( [ Reemplaza( "/y", "m" ) ], Parcheador.Para<string>().Combina( Cambia( "/a", "/x" ), Cambia( "/b", "/y" ) ).Parchea( "m", Reemplaza( "/b" ) ) );
-        Assert.Empty( Parcheador.Para<string>().Combina( Cambia( "/a", "/x" ), Cambia( "/b", "/y" ) ).Parchea( "m", Reemplaza( "/c" ) ) );
+        Parcheador<string> combinado = Parcheador.Para<string>().Combina( Cambia( "/a", "/x" ), Cambia( "/b", "/y" ) );
+        Assert.Equal( [ Reemplaza( "/y", "m" ) ], combinado.Parchea( "m", Reemplaza( "/b" ) ) );
+        Assert.Empty( combinado.Parchea( "m", Reemplaza( "/c" ) ) );
 
-        Parcheador<string> parcheador = Parcheador.Para<string>().Combina( Cambia( "/b", "/y" ) ).Y( Cambia( "/a", "/x" ) ).Con( Cambia( "/a", "/z" ) );
-        Assert.Equal( [ Reemplaza( "/x", "m" ) ], parcheador.Parchea( "m", Reemplaza( "/a" ) ) );
+        Parcheador<string> encadenado = Parcheador.Para<string>().Combina( Cambia( "/b", "/y" ) ).Y( Cambia( "/a", "/x" ) ).Con( Cambia( "/a", "/z" ) );
+        Assert.Equal( [ Reemplaza( "/x", "m" ) ], encadenado.Parchea( "m", Reemplaza( "/a" ) ) );
     }
 
     [Fact]
