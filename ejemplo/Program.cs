@@ -56,7 +56,7 @@ public class ValidadorDeCantidad : Validador<Pedido> {
     protected override bool EsValorValido( Pedido p_modelo, int[] p_indices )
         => p_modelo.Lineas[p_indices[0]].Cantidad > 0;
 
-    protected override bool AsignaValorValido( Pedido p_modelo, int[] p_indices )
+    protected override bool AsignaValorValido( ref Pedido p_modelo, int[] p_indices )
         => false;
 }
 
@@ -70,7 +70,7 @@ public class ValidadorDeTotal : Validador<Pedido> {
     protected override bool EsValorValido( Pedido p_modelo, int[] p_indices )
         => p_modelo.Total == p_modelo.CalculaTotal();
 
-    protected override bool AsignaValorValido( Pedido p_modelo, int[] p_indices ) {
+    protected override bool AsignaValorValido( ref Pedido p_modelo, int[] p_indices ) {
         p_modelo.Total = p_modelo.CalculaTotal();
         return true;
     }

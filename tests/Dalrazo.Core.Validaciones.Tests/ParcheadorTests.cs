@@ -21,6 +21,13 @@ public class ParcheadorTests {
 
         Assert.Equal( [ Reemplaza( "/a", "m" ), Reemplaza( "/b", "m" ) ], parcheador.Parchea( "m", Agrega( "/b" ), Reemplaza( "/a" ), Reemplaza( "/a" ) ) );
         Assert.Empty( parcheador.Parchea( "m", Agrega( "/b" ), Reemplaza( "/c" ), Reemplaza( "/a" ) ) );
+
+        Parcheador<string> solapado = Parcheador.Para<string>()
+            .Donde( Disparador.Replace( "/a/?" ) ).Y( Disparador.Replace( "/a/0" ) )
+            .Lanzan( ( p_modelo, p_operaciones ) => p_operaciones.Select( o => Reemplaza( o.Path, p_modelo ) ) );
+
+        Assert.Equal( [ Reemplaza( "/a/1", "m" ), Reemplaza( "/a/0", "m" ) ], solapado.Parchea( "m", Reemplaza( "/a/1" ), Reemplaza( "/a/0" ) ) );
+        Assert.Empty( solapado.Parchea( "m", Reemplaza( "/a/0" ), Reemplaza( "/b" ) ) );
     }
 
     [Fact]
@@ -54,10 +61,14 @@ public class ParcheadorTests {
         Assert.True( disparador.SeDisparaPor( Reemplaza( "/lineas/12/cantidad" ) ) );
         Assert.False( disparador.SeDisparaPor( Agrega( "/lineas/12/cantidad" ) ) );
         Assert.False( disparador.SeDisparaPor( Reemplaza( "/lineas/x/cantidad" ) ) );
+        Assert.False( disparador.SeDisparaPor( Reemplaza( "/lineas/12/cantidades" ) ) );
+        Assert.False( disparador.SeDisparaPor( Reemplaza( "/otras/lineas/12/cantidad" ) ) );
+        Assert.False( Disparador.Replace( "/a.b" ).SeDisparaPor( Reemplaza( "/axb" ) ) );
 
         Disparador mueve = Disparador.Move( "/lineas/?", "/borradas/?" );
         Assert.True( mueve.SeDisparaPor( new() { Op = TipoDeOperacion.move, From = "/lineas/0", Path = "/borradas/3" } ) );
         Assert.False( mueve.SeDisparaPor( new() { Op = TipoDeOperacion.move, From = "/otras/0", Path = "/borradas/3" } ) );
+        Assert.False( mueve.SeDisparaPor( new() { Op = TipoDeOperacion.move, From = "/lineas/0/notas", Path = "/borradas/3" } ) );
     }
 
     private static Parcheador<string> Cambia( string p_ruta, string p_parche )

@@ -16,8 +16,8 @@ public class ServicioValidadorTests {
         Assert.Throws<ArgumentException>( () => servicio.Valida( ref suma, "/otro" ) );
     }
 
-    public class Suma {
-        public int[] Valores { get; set; } = [];
+    public struct Suma {
+        public int[] Valores { get; set; }
         public int Total { get; set; }
     }
 
@@ -31,7 +31,7 @@ public class ServicioValidadorTests {
         protected override bool EsValorValido( Suma p_modelo, int[] p_indices )
             => p_modelo.Valores[p_indices[0]] >= 0;
 
-        protected override bool AsignaValorValido( Suma p_modelo, int[] p_indices )
+        protected override bool AsignaValorValido( ref Suma p_modelo, int[] p_indices )
             => false;
     }
 
@@ -45,7 +45,7 @@ public class ServicioValidadorTests {
         protected override bool EsValorValido( Suma p_modelo, int[] p_indices )
             => p_modelo.Total == p_modelo.Valores.Sum();
 
-        protected override bool AsignaValorValido( Suma p_modelo, int[] p_indices ) {
+        protected override bool AsignaValorValido( ref Suma p_modelo, int[] p_indices ) {
             p_modelo.Total = p_modelo.Valores.Sum();
             return true;
         }

@@ -5,7 +5,7 @@ namespace Dalrazo.Validaciones;
 
 /// <summary> Define cuando se ejecuta un parcheador. </summary>
 public struct Disparador {
-    private static readonly Regex patron = new( @"/\?" );
+    private static readonly Regex patron = new( @"/\\\?" );
     private readonly TipoDeOperacion tipo;
     private readonly RutaJson ruta;
     private readonly RutaJson? origen;
@@ -29,9 +29,9 @@ public struct Disparador {
         if( p_operacion.Op != tipo ) { return false; }
 
         if( p_operacion.Op is TipoDeOperacion.move or TipoDeOperacion.copy ) {
-            if( Regex.IsMatch( p_operacion.From, patron.Replace( origen.ToString(), "/\\d+" ) ) == false ) { return false; }
+            if( Regex.IsMatch( p_operacion.From, $"^{patron.Replace( Regex.Escape( origen.ToString() ), "/\\d+" )}$" ) == false ) { return false; }
         }
 
-        return Regex.IsMatch( p_operacion.Path, patron.Replace( ruta.ToString(), "/\\d+" ) );
+        return Regex.IsMatch( p_operacion.Path, $"^{patron.Replace( Regex.Escape( ruta.ToString() ), "/\\d+" )}$" );
     }
 }

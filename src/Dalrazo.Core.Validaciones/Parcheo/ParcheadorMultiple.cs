@@ -15,11 +15,13 @@ internal class ParcheadorMultiple<TModelo> : IParcheador {
 
         List<Disparador> disparadores = new( this.disparadores );
         int index = 0;
+        bool[] usadas = new bool[this.disparadores.Length];
         ReadOnlySpan<JsonPatchOperacion> operaciones_iniciales = p_operaciones[..this.disparadores.Length];
 
         while( disparadores.Any() && index < this.disparadores.Length ) {
             Disparador disparador = disparadores[0];
-            if( disparador.SeDisparaPor( operaciones_iniciales[index] ) ) {
+            if( usadas[index] == false && disparador.SeDisparaPor( operaciones_iniciales[index] ) ) {
+                usadas[index] = true;
                 disparadores.Remove( disparador );
                 index = 0;
             }
@@ -45,7 +47,7 @@ internal class ParcheadorMultiple<TModelo> : IParcheador {
             JsonPatchOperacion operacion = v_operaciones[i];
             for( int j = 0; j < this.disparadores.Length; j += 1 ) {
                 Disparador disparador = this.disparadores[j];
-                if( disparador.SeDisparaPor( operacion ) ) {
+                if( operaciones_ordenadas[j] is null && disparador.SeDisparaPor( operacion ) ) {
                     operaciones_ordenadas[j] = operacion;
                     break;
                 }
