@@ -26,20 +26,20 @@ public struct CreadorDeParcheador<TModelo> {
         => new( [ p_func( Parcheador.Para<TModelo>() ).Instancia ], recursivo );
 
     public Parcheador<TModelo> Repite( Parcheador<TModelo> p_parcheador ) {
-        IParcheador PARCHEADOR = new ParcheadorRepetible( p_parcheador.Instancia );
+        IParcheador parcheador = new ParcheadorRepetible( p_parcheador.Instancia );
         return new(
             recursivo is false
-            ? PARCHEADOR
-            : new ParcheadorRecursivo( PARCHEADOR )
+            ? parcheador
+            : new ParcheadorRecursivo( parcheador )
         );
     }
 
     public Parcheador<TModelo> Repite( Func<CreadorDeParcheador<TModelo>, Parcheador<TModelo>> p_func ) {
-        IParcheador PARCHEADOR = new ParcheadorRepetible( p_func( Parcheador.Para<TModelo>() ).Instancia );
+        IParcheador parcheador = new ParcheadorRepetible( p_func( Parcheador.Para<TModelo>() ).Instancia );
         return new(
             recursivo is false
-            ? PARCHEADOR
-            : new ParcheadorRecursivo( PARCHEADOR )
+            ? parcheador
+            : new ParcheadorRecursivo( parcheador )
         );
     }
 
@@ -59,11 +59,11 @@ public struct CreadorDeParcheadorUnico<TModelo> {
         => new( [ disparador, p_disparador ], recursivo );
 
     public Parcheador<TModelo> Lanza( Func<TModelo, JsonPatchOperacion, IEnumerable<JsonPatchOperacion>> p_generador ) {
-        IParcheador PARCHEADOR = new ParcheadorUnico<TModelo>( p_generador, disparador );
+        IParcheador parcheador = new ParcheadorUnico<TModelo>( p_generador, disparador );
         return new(
             recursivo is false
-            ? PARCHEADOR
-            : new ParcheadorRecursivo( PARCHEADOR )
+            ? parcheador
+            : new ParcheadorRecursivo( parcheador )
         );
     }
 
@@ -115,11 +115,11 @@ public struct CreadorDeParcheadorMultiple<TModelo> {
         => new( [ .. disparadores, p_disparador ], recursivo );
 
     public Parcheador<TModelo> Lanzan( Func<TModelo, JsonPatchOperacion[], IEnumerable<JsonPatchOperacion>> p_generador ) {
-        IParcheador PARCHEADOR = new ParcheadorMultiple<TModelo>( p_generador, [ .. disparadores ] );
+        IParcheador parcheador = new ParcheadorMultiple<TModelo>( p_generador, [ .. disparadores ] );
         return new(
             recursivo is false
-            ? PARCHEADOR
-            : new ParcheadorRecursivo( PARCHEADOR )
+            ? parcheador
+            : new ParcheadorRecursivo( parcheador )
         );
     }
 

@@ -20,8 +20,8 @@ public class ServicioValidador<M> {
         }
 
         foreach( string ruta in rutas_dependientes ) {
-            var (VALIDADOR, INDICES) = DameValidador( ruta );
-            if( Valida( VALIDADOR, ref p_modelo, INDICES, true ) == false ) {
+            var (validador, indices) = DameValidador( ruta );
+            if( Valida( validador, ref p_modelo, indices, true ) == false ) {
                 return false;
             }
         }
