@@ -8,8 +8,8 @@ public struct Parcheador<TModelo> {
 
 
     public JsonPatchOperacion[] Parchea( TModelo p_modelo, params JsonPatchOperacion[] p_operaciones ) {
-        var (_, operacione_ordenadas) = Instancia.Parchea( p_modelo!, p_operaciones );
-        return operacione_ordenadas ?? [];
+        var (_, parches) = Instancia.Parchea( p_modelo!, p_operaciones );
+        return parches ?? [];
     }
 
     internal IParcheador Instancia { get; private set; }

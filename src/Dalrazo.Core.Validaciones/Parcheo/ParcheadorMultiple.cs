@@ -40,11 +40,11 @@ internal class ParcheadorMultiple<TModelo> : IParcheador {
         return new( operaciones_restantes, parches );
     }
 
-    private JsonPatchOperacion[] OrdenaOperaciones( ReadOnlySpan<JsonPatchOperacion> v_operaciones ) {
-        JsonPatchOperacion[] operaciones_ordenadas = new JsonPatchOperacion[v_operaciones.Length];
+    private JsonPatchOperacion[] OrdenaOperaciones( ReadOnlySpan<JsonPatchOperacion> p_operaciones ) {
+        JsonPatchOperacion[] operaciones_ordenadas = new JsonPatchOperacion[p_operaciones.Length];
 
-        for( int i = 0; i < v_operaciones.Length; i += 1 ) {
-            JsonPatchOperacion operacion = v_operaciones[i];
+        for( int i = 0; i < p_operaciones.Length; i += 1 ) {
+            JsonPatchOperacion operacion = p_operaciones[i];
             for( int j = 0; j < this.disparadores.Length; j += 1 ) {
                 Disparador disparador = this.disparadores[j];
                 if( operaciones_ordenadas[j] is null && disparador.SeDisparaPor( operacion ) ) {
