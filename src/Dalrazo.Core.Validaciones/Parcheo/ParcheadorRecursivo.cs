@@ -12,7 +12,7 @@ internal class ParcheadorRecursivo : IParcheador {
             case true: return new( restantes, parches );
             default: {
                 var (restantes_generados, parches_generados) = Parchea( p_modelo, parches );
-                if( restantes_generados != ( ReadOnlySpan<JsonPatchOperacion> )parches ) {
+                if( restantes_generados != parches ) {
                     parches = [ .. parches!, .. parches_generados! ];
                 }
                 return new( restantes, parches );
