@@ -29,9 +29,13 @@ public struct Disparador {
         if( p_operacion.Op != tipo ) { return false; }
 
         if( p_operacion.Op is TipoDeOperacion.move or TipoDeOperacion.copy ) {
-            if( Regex.IsMatch( p_operacion.From, $"^{patron.Replace( Regex.Escape( origen.ToString() ), "/\\d+" )}$" ) == false ) { return false; }
+            if( Coincide( p_operacion.From, origen ) == false ) { return false; }
         }
 
-        return Regex.IsMatch( p_operacion.Path, $"^{patron.Replace( Regex.Escape( ruta.ToString() ), "/\\d+" )}$" );
+        return Coincide( p_operacion.Path, ruta );
     }
+
+    /// <summary> Compara la ruta entera, con cada <c>/?</c> del disparador por un índice cualquiera. </summary>
+    private static bool Coincide( string p_ruta, RutaJson? p_rutaDelDisparador )
+        => Regex.IsMatch( p_ruta, $"^{patron.Replace( Regex.Escape( p_rutaDelDisparador.ToString() ), "/\\d+" )}$" );
 }
